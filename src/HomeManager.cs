@@ -372,9 +372,9 @@ public class HomeManager : MonoBehaviour
         GameManager.currentSkin = skin.currentMaterial;
         GameManager.currentShort = wear.currentMaterial;
 
-        speedLevel = PlayerAbilities.Speed = speed.Level;
-        recoveryLevel = PlayerAbilities.Recovery = recovery.Level;
-        enduranceLevel = PlayerAbilities.Endurance = endurance.Level;
+        PlayerAbilities.Speed = speedLevel = speed.Level;
+        PlayerAbilities.Recovery = recoveryLevel = recovery.Level;
+        PlayerAbilities.Endurance = enduranceLevel = endurance.Level;
 
         coinsText1.text = coinsText2.text = GameSettings.Coins.ToString("N0");
 
