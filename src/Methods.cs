@@ -458,7 +458,7 @@ public static class Methods
             if (CurrentStrength < splatmapData[(int)TerrainCord.z, (int)TerrainCord.x, i])
             {
                 TextureNumber = i;
-                break;
+                CurrentStrength = splatmapData[(int)TerrainCord.z, (int)TerrainCord.x, i];
             }
         }
         return TextureNumber;

@@ -80,6 +80,7 @@ public class Option : MonoBehaviour
     public void Select()
     {
         currentSelected = current;
+        currentMaterial = materials[current];
         selected.text = "SELECTED";
     }
 

@@ -35,6 +35,11 @@ namespace UnityEngine
             return children[index];
         }
 
+        public Transform Find(string n)
+        {
+            return children.Find(c => c.name == n);
+        }
+
         public IEnumerator GetEnumerator()
         {
             return children.ToArray().GetEnumerator();
