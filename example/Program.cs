@@ -73,7 +73,7 @@ public static class Program
         }
     }
 
-    /// <summary>Selects the active object NAME through the event system with a mouse-up, then runs the frame in which HomeManager acts on it; in the race, also calls the GameManager method its button is wired to.</summary>
+    /// <summary>Selects the active object NAME through the event system with a mouse-up, then runs the frames in which HomeManager acts on it and shows the result; in the race, also calls the GameManager method its button is wired to.</summary>
     public static void Click(string name)
     {
         GameObject button = GameObject.Find(name);
@@ -91,8 +91,7 @@ public static class Program
         {
             method.Invoke(race, null);
         }
-        Engine.Frame(FrameTime);
-        Engine.Frame(FrameTime);
+        Wait(3 * FrameTime);
     }
 
     /// <summary>What a player sees: the active panels, every active text, the clock, stamina, banner and toast.</summary>

@@ -101,20 +101,8 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (GameObject go in Engine.Live())
-            {
-                if (go.activeInHierarchy)
-                {
-                    foreach (Component c in go.components)
-                    {
-                        if (c is T found)
-                        {
-                            return found;
-                        }
-                    }
-                }
-            }
-            return null;
+            T[] found = FindObjectsOfType<T>();
+            return found.Length > 0 ? found[0] : null;
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object
