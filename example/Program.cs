@@ -89,7 +89,7 @@ public static class Program
         MethodInfo method = race ? typeof(GameManager).GetMethod(name == "Home" ? "GoHome" : name) : null;
         if (method != null && method.GetParameters().Length == 0)
         {
-            method.Invoke(race, null);
+            EventSystem.current.OnClick(() => method.Invoke(race, null));
         }
         Wait(3 * FrameTime);
     }

@@ -58,6 +58,7 @@ public class MeshDeformer : MonoBehaviour {
     {
         bool triangleMatch;
         List<int> all = new List<int>();
+        List<int> corners = new List<int>(mesh.triangles).GetRange(index * 3, 3);
 
         for (int i = 0; i < mesh.triangles.Length / 3; ++i)//Loop through all the triangles in the mesh
         {
@@ -68,21 +69,16 @@ public class MeshDeformer : MonoBehaviour {
             {
                 int vertIndex = mesh.triangles[i * 3 + n];//Get the vertex index from the triangles int array
 
-                triangleMatch = vertIndex == index; //If this vertex index matches the hitIndex set the trianlgeMatch to true and break out of the loop.
+                triangleMatch = corners.Contains(vertIndex) && i != index; //If this vertex index is a corner of the given triangle set the trianlgeMatch to true and break out of the loop.
                 if (triangleMatch)
                 {
                     break;
                 }
             }
 
-            if (triangleMatch)//If we have found a matching triangle, process the three indices for that triangle
+            if (triangleMatch)//If we have found a matching triangle, add it to the all list.
             {
-                for (int n = 0; n < 3; ++n)
-                {
-                    int vertIndex = mesh.triangles[i*3+n];
-                    if (all.IndexOf(vertIndex) == -1 && vertIndex != index)//Check to see if our current vertIndex is already in the all List, if it it is ignore it, otherwise add it to the uniqueIndices list.
-                        all.Add(vertIndex);
-                }
+                all.Add(i);
             }
         }
         return all;
@@ -129,9 +125,16 @@ public class MeshDeformer : MonoBehaviour {
             neighbours = GetNeighbours2(meshFilter.mesh, index);
         }
 
-        foreach (int n in neighbours)
+        DeleteTriangles(meshFilter.gameObject, neighbours);
+    }
+
+    // Deletes from the highest index down, so that each deletion leaves the lower indices in place.
+    void DeleteTriangles(GameObject obj, List<int> indices)
+    {
+        indices.Sort();
+        for (int k = indices.Count - 1; k >= 0; k--)
         {
-            DeleteTriangle(meshFilter.gameObject, n);
+            DeleteTriangle(obj, indices[k]);
         }
     }
 
@@ -146,14 +149,9 @@ public class MeshDeformer : MonoBehaviour {
                 neighbours = GetNeighbours2(hit.collider.GetComponent<MeshFilter>().mesh, hit.triangleIndex);
                 if (clickToDestroy)
                 {
-                    DeleteTriangle(hit.collider.gameObject, hit.triangleIndex);
-                    if (destroyNeighnours)
-                    {
-                        foreach (int n in neighbours)
-                        {
-                            DeleteTriangle(hit.collider.gameObject, n);
-                        }
-                    }
+                    List<int> deleted = destroyNeighnours ? new List<int>(neighbours) : new List<int>();
+                    deleted.Add(hit.triangleIndex);
+                    DeleteTriangles(hit.collider.gameObject, deleted);
                 }
             }
         }

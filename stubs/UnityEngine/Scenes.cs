@@ -121,14 +121,29 @@ namespace UnityEngine.EventSystems
 
         public GameObject currentSelectedGameObject { get; private set; }
 
+        private System.Action clicked;
+
         public void SetSelectedGameObject(GameObject selected)
         {
             currentSelectedGameObject = selected;
         }
 
+        /// <summary>Host: the action a clicked button is wired to, run in this frame's Update as Unity's event system does.</summary>
+        public void OnClick(System.Action action)
+        {
+            clicked = action;
+        }
+
         private void OnEnable()
         {
             current = this;
+        }
+
+        private void Update()
+        {
+            System.Action action = clicked;
+            clicked = null;
+            action?.Invoke();
         }
     }
 }
