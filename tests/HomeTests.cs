@@ -85,11 +85,12 @@ public class HomeTests
         string seen = "";
         for (int frame = 0; frame < 10 && GameObject.Find("LoadingText"); frame++)
         {
-            Assert.Equal(Play.Text("LoadingText"), Play.Text("BaseText"));
-            seen += Play.Text("LoadingText") + ",";
+            seen = Play.Text("LoadingText");
+            Assert.Equal("LOADING " + Mathf.RoundToInt(GameSettings.sceneProgress * 100) + "%", seen);
+            Assert.Equal(seen, Play.Text("BaseText"));
             Play.Wait(0.02f);
         }
-        Assert.EndsWith("LOADING 40%,LOADING 70%,", seen);
+        Assert.Equal("LOADING 70%", seen);
         Play.Wait(1.1f);
         Assert.Equal("Race", SceneManager.GetActiveScene().name);
         Assert.True(GameObject.Find("InstructionsPanel"));
