@@ -5,7 +5,7 @@ using System;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         private readonly string className;
 
@@ -44,10 +44,6 @@ namespace UnityEngine
         public override string ToString()
         {
             return className;
-        }
-
-        public void Dispose()
-        {
         }
 
         private void Print(string methodName, object[] args)

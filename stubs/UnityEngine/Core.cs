@@ -28,14 +28,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
-        Return = 13,
         Escape = 27,
-        Space = 32,
-        UpArrow = 273,
-        DownArrow = 274,
         RightArrow = 275,
         LeftArrow = 276,
         RightShift = 303,
@@ -97,11 +90,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message)
-        {
-            Console.WriteLine(message == null ? "Null" : message.ToString());
-        }
-
-        public static void LogWarning(object message)
         {
             Console.WriteLine(message == null ? "Null" : message.ToString());
         }
@@ -234,11 +222,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value)
         {
             values[key] = value;
-        }
-
-        public static bool HasKey(string key)
-        {
-            return values.ContainsKey(key);
         }
 
         public static void Save()

@@ -266,10 +266,6 @@ namespace UnityEngine
                     {
                         real.until = Time.realtimeSinceStartup + real.seconds;
                     }
-                    else if (c.waitingFor is WaitForSeconds scaled)
-                    {
-                        scaled.until = Time.time + scaled.seconds;
-                    }
                 }
                 else
                 {
@@ -285,19 +281,7 @@ namespace UnityEngine
 
         private static bool Ready(object wait)
         {
-            switch (wait)
-            {
-                case WaitForSecondsRealtime real:
-                    return Time.realtimeSinceStartup >= real.until;
-                case WaitForSeconds scaled:
-                    return Time.time >= scaled.until;
-                case AsyncOperation operation:
-                    return operation.isDone;
-                case Coroutine other:
-                    return other.done;
-                default:
-                    return true;
-            }
+            return !(wait is WaitForSecondsRealtime real) || Time.realtimeSinceStartup >= real.until;
         }
     }
 
@@ -307,17 +291,6 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction
     {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal readonly float seconds;
-        internal float until;
-
-        public WaitForSeconds(float seconds)
-        {
-            this.seconds = seconds;
-        }
     }
 
     public class WaitForSecondsRealtime

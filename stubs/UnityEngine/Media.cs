@@ -48,12 +48,6 @@ namespace UnityEngine
             return pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
         }
 
-        public void SetPixel(int x, int y, Color color)
-        {
-            CheckReadable();
-            pixels[y * width + x] = color;
-        }
-
         public byte[] EncodeToJPG()
         {
             CheckReadable();
@@ -115,11 +109,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value)
         {
             bools[name] = value;
-        }
-
-        public bool GetBool(string name)
-        {
-            return bools.TryGetValue(name, out bool value) && value;
         }
 
         public void SetTrigger(string name)

@@ -97,19 +97,6 @@ namespace UnityEngine
             return f >= 360f || f == 0f ? 0f : f;
         }
 
-        public static Quaternion AngleAxis(float angle, Vector3 axis)
-        {
-            double ax = axis.x, ay = axis.y, az = axis.z;
-            double len = Math.Sqrt(ax * ax + ay * ay + az * az);
-            if (len < 1e-6)
-            {
-                return identity;
-            }
-            double half = angle * Rad * 0.5;
-            double s = Math.Sin(half) / len;
-            return new Quaternion((float)(ax * s), (float)(ay * s), (float)(az * s), (float)Math.Cos(half));
-        }
-
         public static Quaternion LookRotation(Vector3 forward)
         {
             return LookRotation(forward, Vector3.up);
@@ -248,12 +235,6 @@ namespace UnityEngine
         public static float Dot(Quaternion a, Quaternion b)
         {
             return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-        }
-
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float dot = Math.Min(Math.Abs(Dot(a, b)), 1f);
-            return dot > 0.999999f ? 0f : (float)(Math.Acos(dot) * 2.0 * Deg);
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)
