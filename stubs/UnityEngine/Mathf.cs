@@ -71,16 +71,6 @@ namespace UnityEngine
             return Math.Abs(value);
         }
 
-        public static float Sign(float f)
-        {
-            return f >= 0f ? 1f : -1f;
-        }
-
-        public static float Sqrt(float f)
-        {
-            return (float)Math.Sqrt(f);
-        }
-
         public static float Pow(float f, float p)
         {
             return (float)Math.Pow(f, p);
@@ -106,11 +96,6 @@ namespace UnityEngine
             return (float)Math.Floor(f);
         }
 
-        public static float Round(float f)
-        {
-            return (float)Math.Round(f);
-        }
-
         public static int FloorToInt(float f)
         {
             return (int)Math.Floor(f);
@@ -134,15 +119,6 @@ namespace UnityEngine
         public static float Lerp(float a, float b, float t)
         {
             return a + (b - a) * Clamp01(t);
-        }
-
-        public static float MoveTowards(float current, float target, float maxDelta)
-        {
-            if (Math.Abs(target - current) <= maxDelta)
-            {
-                return target;
-            }
-            return current + Sign(target - current) * maxDelta;
         }
 
         public static bool Approximately(float a, float b)
