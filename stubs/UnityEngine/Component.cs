@@ -126,11 +126,6 @@ namespace UnityEngine
             Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName);
         }
 
-        public bool IsInvoking()
-        {
-            return Engine.invokes.Exists(i => i.target == this);
-        }
-
         public bool IsInvoking(string methodName)
         {
             return Engine.invokes.Exists(i => i.target == this && i.method == methodName);
