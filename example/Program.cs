@@ -55,7 +55,7 @@ public static class Program
                 Wait(float.Parse(argument, System.Globalization.CultureInfo.InvariantCulture));
                 break;
             case "screen":
-                Console.Write(Screen());
+                Console.Write(ScreenText());
                 break;
             case "":
                 break;
@@ -95,7 +95,7 @@ public static class Program
     }
 
     /// <summary>What a player sees: the active panels, every active text, the clock, stamina, banner and toast.</summary>
-    public static string Screen()
+    public static string ScreenText()
     {
         StringBuilder text = new StringBuilder();
         foreach (Transform panel in UnityEngine.Object.FindObjectsOfType<Transform>())
