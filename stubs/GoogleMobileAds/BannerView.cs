@@ -29,11 +29,6 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            if (request == null)
-            {
-                OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No ad request for banner " + adUnitId });
-                return;
-            }
             loaded = true;
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }

@@ -22,11 +22,6 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            if (request == null)
-            {
-                OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No ad request for interstitial " + adUnitId });
-                return;
-            }
             loaded = true;
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }

@@ -34,11 +34,6 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            if (request == null)
-            {
-                OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No ad request for video " + adUnitId });
-                return;
-            }
             this.adUnitId = adUnitId;
             loaded = true;
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
