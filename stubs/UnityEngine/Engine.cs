@@ -58,6 +58,7 @@ namespace UnityEngine
         public static void Frame(float seconds)
         {
             Time.Advance(seconds);
+            Coroutine[] running = coroutines.ToArray();
             foreach (MonoBehaviour b in behaviours.ToArray())
             {
                 if (b.isActiveAndEnabled && !b.started)
@@ -72,7 +73,7 @@ namespace UnityEngine
             }
             SendAll("Update");
             RunInvokes();
-            foreach (Coroutine c in coroutines.ToArray())
+            foreach (Coroutine c in running)
             {
                 if (!(c.waitingFor is WaitForEndOfFrame))
                 {
@@ -90,21 +91,13 @@ namespace UnityEngine
             SceneManagement.SceneManager.Progress();
             foreach (Object o in destroyQueue.ToArray())
             {
-                DestroyImmediateSafe(o);
+                Object.DestroyImmediate(o);
             }
             destroyQueue.Clear();
             Input.EndFrame();
             objects.RemoveAll(o => o.destroyed);
             behaviours.RemoveAll(b => b.destroyed);
             coroutines.RemoveAll(c => c.done);
-        }
-
-        private static void DestroyImmediateSafe(Object o)
-        {
-            if (o)
-            {
-                o.DestroyNow();
-            }
         }
 
         internal static IEnumerable<GameObject> Live()
