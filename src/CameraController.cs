@@ -91,6 +91,8 @@ public class CameraController : MonoBehaviour
         {
             // Reading these again each frame lets edits on the target take effect immediately.
             GetProperties();
+            if (!forwardTransform)  // A target set after Start has no references read yet.
+                GetRefrences();
             transform.position = target.position;
 
             if (swipeToRotate)
@@ -115,8 +117,8 @@ public class CameraController : MonoBehaviour
                 transform.Rotate(0, touchOffset * rotationSpeed * Time.deltaTime, 0);
             }
 
-            // With the defaults 3 and 2 and forward along z, this gives (0, 2, 3).
-            finalPosition = forwardTransform.forward.normalized * distance + Vector3.up * height;
+            // With the defaults 3 and 2 and forward along z, this gives (0, 2, -3).
+            finalPosition = -forwardTransform.forward.normalized * distance + Vector3.up * height;
 
             // Covers a moveSpeed*deltaTime share of the remaining gap each frame, so the camera
             // eases in instead of snapping.

@@ -59,7 +59,7 @@ public class GameManager : MonoBehaviour
 
     public void SetStats(Player p)
     {
-        if (reachedPlayers < stats.Length)
+        if (reachedPlayers < stats.Length && reachedPlayers < rewards.Length)
         {
             Stat stat = stats[reachedPlayers];
 
@@ -417,6 +417,7 @@ public class GameManager : MonoBehaviour
 
         staminaImage.fillAmount = stamina;
 
-        stamina = Mathf.Clamp(stamina + recovery, 0, 1);
+        // recovery is the share regained in a 1/60 s frame, so time scales it and a pause stops it.
+        stamina = Mathf.Clamp(stamina + recovery * 60 * Time.deltaTime, 0, 1);
     }
 }

@@ -154,10 +154,10 @@ public class GameSettings : MonoBehaviour
     private void SceneViewFollow()
     {
 #if UNITY_EDITOR
-        if (sceneFollowTarget)
+        if (sceneFollowTarget && UnityEditor.SceneView.lastActiveSceneView)
         {
-            UnityEditor.SceneView sceneView = UnityEditor.SceneView.currentDrawingSceneView;
-            sceneView.LookAtDirect(Vector3.zero, sceneFollowTarget.rotation, 6.0f);
+            UnityEditor.SceneView sceneView = UnityEditor.SceneView.lastActiveSceneView;
+            sceneView.LookAtDirect(sceneFollowTarget.position, sceneFollowTarget.rotation, 6.0f);
         }
 #endif
     }

@@ -23,12 +23,12 @@ public class MeshDeformer : MonoBehaviour {
 
     public void DeleteTriangle(GameObject obj, int index)
     {
-        if (index < 0)
+        if (index < 0 || index * 3 >= obj.GetComponent<MeshFilter>().mesh.triangles.Length)
         {
-            Debug.LogError("index is less than 0.");
+            Debug.LogError("index is out of the triangles' range.");
             return;
         }
-        DestroyObject(obj.GetComponent<MeshCollider>());
+        DestroyImmediate(obj.GetComponent<MeshCollider>());
         MeshFilter meshFilter = obj.GetComponent<MeshFilter>();
         Mesh mesh = meshFilter.mesh;
 

@@ -90,7 +90,7 @@ public static class Methods
 
     public static float Round(this float value, int decimalPlaces)
     {
-        return Mathf.Floor(value * Power(10f, decimalPlaces)) / Power(10f, decimalPlaces);
+        return Mathf.Round(value * Power(10f, decimalPlaces)) / Power(10f, decimalPlaces);
     }
 
     public static bool Approximately(this float value, float number)
@@ -614,12 +614,11 @@ public static class Methods
 
     public static void Randomize<T>(this List<T> list)
     {
-        System.Random Rnd = new System.Random();
         int n = list.Count;
         while (n > 1)
         {
             n--;
-            int k = Rnd.Next(n + 1);
+            int k = UnityEngine.Random.Range(0, n + 1);
             T tmp = list[k];
             list[k] = list[n];
             list[n] = tmp;
@@ -636,7 +635,7 @@ public static class Methods
 
     public static void Reset(this Transform trans, bool Pos, bool Rot, bool Sca)
     {
-        if (Pos) trans.position = Vector3.zero;
+        if (Pos) trans.localPosition = Vector3.zero;
         if (Rot) trans.localRotation = Quaternion.identity;
         if (Sca) trans.localScale = new Vector3(1, 1, 1);
     }

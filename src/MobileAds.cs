@@ -40,6 +40,7 @@ public class MobileAds :MonoBehaviour
     bool showingBanner = false;         // Controller responsible for the display status of the banner
     bool bannerReady=false;             // Indicating when the banner is ready to show
     bool rewardNeeded = false;          // Controller responsible for if user needs reward,currently used for Video Ad,tedious method
+    bool videoRewarded = false;         // Set when the Admob video grants its reward, so closing early gives nothing
     #endregion
 
     #region Indicators
@@ -293,17 +294,20 @@ public class MobileAds :MonoBehaviour
                     break;
             }
         }
-        // Setting Video to MobileAds
-        video = RewardBasedVideoAd.Instance;
+        // Setting Video to MobileAds; the video is a singleton, so its callbacks are added once
+        if (video == null)
+        {
+            video = RewardBasedVideoAd.Instance;
 
-        // Create Video callback methods
-        video.OnAdLoaded += RewardBasedVideoLoaded;
-        video.OnAdFailedToLoad += RewardBasedVideoFailedToLoad;
-        video.OnAdOpening += RewardBasedVideoOpened;
-        video.OnAdStarted += RewardBasedVideoStarted;
-        video.OnAdRewarded += RewardBasedVideoRewarded;
-        video.OnAdClosed += RewardBasedVideoClosed;
-        video.OnAdLeavingApplication += RewardBasedVideoLeftApplication;
+            // Create Video callback methods
+            video.OnAdLoaded += RewardBasedVideoLoaded;
+            video.OnAdFailedToLoad += RewardBasedVideoFailedToLoad;
+            video.OnAdOpening += RewardBasedVideoOpened;
+            video.OnAdStarted += RewardBasedVideoStarted;
+            video.OnAdRewarded += RewardBasedVideoRewarded;
+            video.OnAdClosed += RewardBasedVideoClosed;
+            video.OnAdLeavingApplication += RewardBasedVideoLeftApplication;
+        }
 
         video.LoadAd(CreateAdRequest(), video_id);
     }
@@ -330,18 +334,19 @@ public class MobileAds :MonoBehaviour
     void RewardBasedVideoClosed(object sender, EventArgs args)
     {
         print("RewardBasedVideoClosed event received");
-        if (rewardNeeded)       // Check reward status
+        if (rewardNeeded && videoRewarded)       // Check reward status and that the video was watched
         {
             Toast.Show("You got " + videoAdReward + " free coins.", 2);        // Show toast
             GameSettings.Coins += videoAdReward;                // Increment coins to reward
         }
-            
+        videoRewarded = false;
     }
     void RewardBasedVideoRewarded(object sender, Reward args)
     {
         string type = args.Type;
         double amount = args.Amount;
         print("RewardBasedVideoRewarded event received for "+ amount.ToString() + " " + type);
+        videoRewarded = true;
     }
     void RewardBasedVideoLeftApplication(object sender, EventArgs args) { print("RewardBasedVideoLeftApplication event received"); }
     #endregion
@@ -454,8 +459,8 @@ public class MobileAds :MonoBehaviour
         bool status = ShowAvailableUnityVideo();        // First try to show unity ad
         if (!status)                                    // if failed
         {
-            if (video != null && video.IsLoaded()) video.Show();         // Try to show Admob video
-            else Toast.Show("Video ad failed to load. TRY AGAIN.", 2);      // Show toast if both fails
+            if (!ShowAdmobVideo())                                       // Try to show Admob video, then load the next one
+                Toast.Show("Video ad failed to load. TRY AGAIN.", 2);      // Show toast if both fails
         }
     }
     #region Create Requests Externally

@@ -40,8 +40,8 @@ public class ObjectSpawner : MonoBehaviour
 
         for (int i = 0; i < number; i++)                    // increment number of prefab
         {
-            Vector3 random = new Vector3(Random.Range(0, maxX), 0, Random.Range(0, maxZ));          // Get point on terrain
-            float terrainhight = terrain.SampleHeight(random);                                      // Get height at that point
+            Vector3 random = terrain.transform.position + new Vector3(Random.Range(0, maxX), 0, Random.Range(0, maxZ));  // Get point on terrain
+            float terrainhight = terrain.transform.position.y + terrain.SampleHeight(random);       // Get world height at that point
             Vector3 finalPos = new Vector3(random.x, terrainhight + yOffset, random.z);             // Store to be actual position
             GameObject obj = Instantiate(prefab, finalPos, Quaternion.identity);                    // Create an instance of prefab
            

@@ -31,6 +31,9 @@ public class Skill : MonoBehaviour
 
     public void Buy()
     {
+        if (Level == 5)
+            return;
+
         int price = prices[Level];
 
         if (GameSettings.Coins >= price)

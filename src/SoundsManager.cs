@@ -18,7 +18,7 @@ public class SoundsManager : MonoBehaviour
     {
         get
         {
-            return PlayerPrefs.GetFloat("MasterVolume", Mathf.Min(1, musicMaxVol));
+            return PlayerPrefs.GetFloat("MasterVolume", Mathf.Min(1, masterMaxVol));
         }
         set
         {

@@ -48,10 +48,10 @@ public class ComponentTests
         Engine.Frame(1f / 60);
         Transform cam = rig.transform.GetChild(0);
         Near(new Vector3(5, 0, 10), rig.transform.position);
-        Near(new Vector3(0.6f, 0.4f, 0), cam.localPosition);
-        Near(new Vector3(-0.6f, 1.6f, 0).normalized, cam.forward);
+        Near(new Vector3(-0.6f, 0.4f, 0), cam.localPosition);
+        Near(new Vector3(0.6f, 1.6f, 0).normalized, cam.forward);
         Engine.Frame(1f / 60);
-        Near(new Vector3(1.14f, 0.76f, 0), cam.localPosition);
+        Near(new Vector3(-1.14f, 0.76f, 0), cam.localPosition);
     }
 
     [Theory]
@@ -120,14 +120,15 @@ public class ComponentTests
     }
 
     [Fact]
-    public void DeleteNeighboursRemovesTrianglesSharingACornerAndANegativeIndexIsRefused()
+    public void DeleteNeighboursRemovesTrianglesSharingACornerAndAnIndexOutOfRangeIsRefused()
     {
         Play.Home();
         GameObject mesh = ThreeTriangles();
         MeshDeformer deformer = mesh.AddComponent<MeshDeformer>();
         deformer.DeleteNeighbours(mesh, 2, 1);
         Assert.Equal(new[] { 0, 1, 2, 6, 7, 8 }, mesh.GetComponent<MeshFilter>().mesh.triangles);
-        Assert.Contains("index is less than 0.", Play.Output(() => deformer.DeleteTriangle(mesh, -1)));
+        Assert.Contains("index is out of the triangles' range.", Play.Output(() => deformer.DeleteTriangle(mesh, -1)));
+        Assert.Contains("index is out of the triangles' range.", Play.Output(() => deformer.DeleteTriangle(mesh, 2)));
         Assert.Equal(6, mesh.GetComponent<MeshFilter>().mesh.triangles.Length);
     }
 
@@ -173,6 +174,7 @@ public class ComponentTests
         data.SetHeights(0, 0, new float[,] { { 0, 0 }, { 1, 1 } });
         Terrain terrain = new GameObject("Terrain").AddComponent<Terrain>();
         terrain.terrainData = data;
+        terrain.transform.position = new Vector3(20, 3, -10);
         ObjectSpawner spawner = new GameObject("Spawner").AddComponent<ObjectSpawner>();
         Set(spawner, "terrain", terrain);
         Set(spawner, "prefab", Engine.Prefab("Rock"));
@@ -185,10 +187,12 @@ public class ComponentTests
         Assert.Equal(Enumerable.Range(0, 10).Select(i => "Rock" + i), spawner.transform.ChildrenArray().Select(t => t.name));
         foreach (Transform rock in spawner.transform)
         {
-            Assert.Equal(0.4f * rock.position.z + 1, rock.position.y, 3);
+            Assert.InRange(rock.position.x, 20, 30);
+            Assert.Equal(3 + 0.4f * (rock.position.z + 10) + 1, rock.position.y, 3);
             Near(Vector3.right, rock.forward);
         }
         spawner.DeleteAll();
+        terrain.transform.position = Vector3.zero;
         Assert.Equal(0, spawner.transform.childCount);
         Set(spawner, "matchSlop", true);
         MeshObject(0, new Vector3(-5, -2, -5), new Vector3(-5, 6, 15), new Vector3(15, 6, 15),
@@ -227,8 +231,8 @@ public class ComponentTests
     public void NumberAndStringHelpersFollowTheirRules()
     {
         Play.Home();
-        Assert.Equal(1.23f, 1.239f.Round(2), 4);
-        Assert.Equal(-1.24f, (-1.231f).Round(2), 4);
+        Assert.Equal(1.24f, 1.239f.Round(2), 4);
+        Assert.Equal(-1.23f, (-1.231f).Round(2), 4);
         Assert.Equal(50f, 15f.ScaleBetween(10, 20, 0, 100), 3);
         Assert.Equal(100f, 30f.ScaleBetween(10, 20, 0, 100), 3);
         Assert.Equal(new[] { "abc", "def" }, "abcdefg".Slice(3));

@@ -194,16 +194,22 @@ public class RaceTests
         Assert.Equal(you.raceTime, HomeManager.GetBestTime(0));
     }
 
-    [Fact]
-    public void FourthPlaceGetsZeroAndNoCoins()
+    [Theory]
+    [InlineData(3)]
+    [InlineData(4)]
+    public void FourthPlaceGetsZeroAndNoCoinsWhateverTheResultRows(int rows)
     {
         GameManager gm = Race(2);
+        Stat[] stats = Play.Field<Stat[]>(gm, "stats");
+        Set(gm, "stats", rows == 3 ? stats : new[] { stats[0], stats[1], stats[2], UnityEngine.Object.Instantiate(stats[2]) });
         Pace(gm, 20, 20, 20, 5);
         Go();
         Until(() => GameObject.Find("CompletePanel"));
         Assert.Equal(new[] { "MIKE", "LEO", "SAM" }, new[] { Row(1, "Name"), Row(2, "Name"), Row(3, "Name") });
         Assert.Equal("0", Play.Text("PlayerReward"));
         Assert.Equal(100, GameSettings.Coins);
+        Assert.Equal(4, Reached(gm));
+        Assert.Equal(Player.player.raceTime, HomeManager.GetBestTime(0));
     }
 
     [Fact]
@@ -230,6 +236,9 @@ public class RaceTests
         Play.Click("Pause");
         Assert.True(GameObject.Find("PausePanel"));
         Assert.Equal(0, Time.timeScale);
+        Set(gm, "stamina", 0.5f);
+        Play.Wait(1);
+        Assert.Equal(0.5f, Play.Field<float>(gm, "stamina"));
         Program.Run("key Escape");
         Assert.True(GameObject.Find("MainPanel"));
         Assert.Equal(1, Time.timeScale);

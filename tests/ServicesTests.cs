@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -112,6 +113,19 @@ public class ServicesTests
         Play.Click("GetFreeCoins");
         Assert.Equal(120, GameSettings.Coins);
         Assert.Equal("You got 20 free coins.", Play.Text("Toast"));
+        // The AdMob video pays once a watch, also after it reloads, and nothing when closed before its reward.
+        for (int coins = 140; coins <= 160; coins += 20)
+        {
+            string output = Play.Output(() =>
+            {
+                MobileAds.NeedVideoAdmob(true);
+                Play.Wait(2.5f);
+            });
+            Assert.Equal(coins, GameSettings.Coins);
+            Assert.Equal(2, output.Split("RewardBasedVideoClosed event").Length);
+        }
+        typeof(MobileAds).GetMethod("RewardBasedVideoClosed", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(MobileAds.instance, new object[] { null, System.EventArgs.Empty });
+        Assert.Equal(160, GameSettings.Coins);
     }
 
     [Fact]

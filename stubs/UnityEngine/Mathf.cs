@@ -111,6 +111,11 @@ namespace UnityEngine
             return (int)Math.Round(f);
         }
 
+        public static float Round(float f)
+        {
+            return (float)Math.Round(f);
+        }
+
         public static float Repeat(float t, float length)
         {
             return Clamp(t - Floor(t / length) * length, 0f, length);
