@@ -225,21 +225,21 @@ public class GameManager : MonoBehaviour
 
     void DisableBoost() { boost = false; }
 
-    int i;
+    int shortIndex;
     public Material GetRandomShort(Material except)
     {
-        Material result = shorts[i];
+        Material result = shorts[shortIndex];
 
         if (except)
         {
             while (result == except)
             {
-                i = (i + 1) % shorts.Length;
-                result = shorts[i];
+                shortIndex = (shortIndex + 1) % shorts.Length;
+                result = shorts[shortIndex];
             }
         }
 
-        i = (i + 1) % shorts.Length;
+        shortIndex = (shortIndex + 1) % shorts.Length;
 
         return result;
     }

@@ -132,8 +132,8 @@ public class GameSettings : MonoBehaviour
 
     private bool CheckPackageInstallation(string packageId)
     {
-        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject currActivity = up.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject currActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
         AndroidJavaObject packageManager = currActivity.Call<AndroidJavaObject>("getPackageManager");
 
         AndroidJavaObject packages = packageManager.Call<AndroidJavaObject>("getInstalledPackages", 0);

@@ -292,26 +292,26 @@ public class HomeManager : MonoBehaviour
         Store.store.RestorePurchases();
     }
 
-    int[] reward1 = new int[] { 100, 80, 50 };
-    int[] reward2 = new int[] { 200, 150, 100 };
-    int[] reward3 = new int[] { 500, 300, 200 };
+    int[] rewards100 = new int[] { 100, 80, 50 };
+    int[] rewards200 = new int[] { 200, 150, 100 };
+    int[] rewards300 = new int[] { 500, 300, 200 };
 
     void StartRace(int distance)
     {
         switch (distance)
         {
             case 0:
-                GameManager.rewards = reward1;
+                GameManager.rewards = rewards100;
                 GameManager.raceLaps = 2;
                 currentMode = 0;
                 break;
             case 1:
-                GameManager.rewards = reward2;
+                GameManager.rewards = rewards200;
                 GameManager.raceLaps = 4;
                 currentMode = 1;
                 break;
             case 2:
-                GameManager.rewards = reward3;
+                GameManager.rewards = rewards300;
                 GameManager.raceLaps = 6;
                 currentMode = 2;
                 break;

@@ -54,7 +54,7 @@ public class MeshDeformer : MonoBehaviour {
         obj.AddComponent<MeshCollider>();
     }
 
-    List<int> GetNeighbours2(Mesh mesh, int index)
+    List<int> GetNeighboursByIndex(Mesh mesh, int index)
     {
         bool triangleMatch;
         List<int> all = new List<int>();
@@ -65,11 +65,11 @@ public class MeshDeformer : MonoBehaviour {
 
             triangleMatch = false;
 
-            for (int n = 0; n < 3; ++n)//Loop throug the 3 vertex positions for this triangle
+            for (int n = 0; n < 3; ++n)//Loop through the 3 vertex positions for this triangle
             {
                 int vertIndex = mesh.triangles[i * 3 + n];//Get the vertex index from the triangles int array
 
-                triangleMatch = corners.Contains(vertIndex) && i != index; //If this vertex index is a corner of the given triangle set the trianlgeMatch to true and break out of the loop.
+                triangleMatch = corners.Contains(vertIndex) && i != index; //If this vertex index is a corner of the given triangle set the triangleMatch to true and break out of the loop.
                 if (triangleMatch)
                 {
                     break;
@@ -84,45 +84,45 @@ public class MeshDeformer : MonoBehaviour {
         return all;
     }
 
-    List<int> GetNeighbours1(Mesh mesh, int trianlgeIndex)
+    List<int> GetNeighboursByPosition(Mesh mesh, int triangleIndex)
     {
         List<int> neighbours = new List<int>();
 
-        Vector3[] myMeshVertsWorldSpace = mesh.vertices;
-        int[] myTriangles = mesh.triangles;
+        Vector3[] vertices = mesh.vertices;
+        int[] triangles = mesh.triangles;
 
-        Vector3 vert0 = myMeshVertsWorldSpace[myTriangles[trianlgeIndex * 3 + 0]];
-        Vector3 vert1 = myMeshVertsWorldSpace[myTriangles[trianlgeIndex * 3 + 1]];
-        Vector3 vert2 = myMeshVertsWorldSpace[myTriangles[trianlgeIndex * 3 + 2]];
+        Vector3 vert0 = vertices[triangles[triangleIndex * 3 + 0]];
+        Vector3 vert1 = vertices[triangles[triangleIndex * 3 + 1]];
+        Vector3 vert2 = vertices[triangles[triangleIndex * 3 + 2]];
 
-        for (int i = 0; i < myTriangles.Length; i++)
+        for (int i = 0; i < triangles.Length; i++)
         {
-            Vector3 thisVert = myMeshVertsWorldSpace[myTriangles[i]];
+            Vector3 thisVert = vertices[triangles[i]];
 
             if (thisVert == vert0 || thisVert == vert1 || thisVert == vert2)
             {
                 int neighbourHit = i / 3;
 
-                if (neighbourHit != trianlgeIndex && !neighbours.Contains(neighbourHit))
+                if (neighbourHit != triangleIndex && !neighbours.Contains(neighbourHit))
                 {
                     neighbours.Add(neighbourHit);
                 }
             }
         }
-        return (neighbours);
+        return neighbours;
     }
 
-    public void DeleteNeighbours(GameObject obj, int index,int i)
+    public void DeleteNeighbours(GameObject obj, int index, int method)
     {
         MeshFilter meshFilter = obj.GetComponent<MeshFilter>();
         List<int> neighbours = new List<int>();
-        if (i == 1)
+        if (method == 1)
         {
-            neighbours = GetNeighbours1(meshFilter.mesh, index);
+            neighbours = GetNeighboursByPosition(meshFilter.mesh, index);
         }
-        if (i == 2)
+        if (method == 2)
         {
-            neighbours = GetNeighbours2(meshFilter.mesh, index);
+            neighbours = GetNeighboursByIndex(meshFilter.mesh, index);
         }
 
         DeleteTriangles(meshFilter.gameObject, neighbours);
@@ -146,7 +146,7 @@ public class MeshDeformer : MonoBehaviour {
             Ray inputRay = Camera.main.ScreenPointToRay(Input.mousePosition);
             if (Physics.Raycast(inputRay, out hit, range))
             {
-                neighbours = GetNeighbours2(hit.collider.GetComponent<MeshFilter>().mesh, hit.triangleIndex);
+                neighbours = GetNeighboursByIndex(hit.collider.GetComponent<MeshFilter>().mesh, hit.triangleIndex);
                 if (clickToDestroy)
                 {
                     List<int> deleted = destroyNeighnours ? new List<int>(neighbours) : new List<int>();

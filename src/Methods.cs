@@ -160,27 +160,27 @@ public static class Methods
 
     public static RaycastHit Raycast3D(this Vector3 from, Vector3 direction, float distance)
     {
-        RaycastHit ray;
-        Physics.Raycast(from, direction, out ray, distance);
-        return ray;
+        RaycastHit hit;
+        Physics.Raycast(from, direction, out hit, distance);
+        return hit;
     }
 
     public static RaycastHit Raycast3D(this Vector3 from, Vector3 direction, float distance, Color color)
     {
-        RaycastHit ray;
-        Physics.Raycast(from, direction, out ray, distance);
+        RaycastHit hit;
+        Physics.Raycast(from, direction, out hit, distance);
 
-        if (ray.collider)
+        if (hit.collider)
         {
-            Debug.DrawLine(from, ray.point, color);
-            Debug.DrawLine(ray.point, from + distance * direction, Invert(color));
+            Debug.DrawLine(from, hit.point, color);
+            Debug.DrawLine(hit.point, from + distance * direction, Invert(color));
         }
         else
         {
             Debug.DrawRay(from, direction * distance, color);
         }
 
-        return ray;
+        return hit;
     }
 
     #endregion Raycast3D
@@ -336,8 +336,8 @@ public static class Methods
     {
         if (Vector3.Magnitude(target.position - trans.position) > 0)
         {
-            Quaternion tR = Quaternion.LookRotation(target.position - trans.position);
-            trans.rotation = Quaternion.Slerp(trans.rotation, tR, speed);
+            Quaternion targetRotation = Quaternion.LookRotation(target.position - trans.position);
+            trans.rotation = Quaternion.Slerp(trans.rotation, targetRotation, speed);
         }
         else
         {
@@ -349,8 +349,8 @@ public static class Methods
     {
         if (Vector3.Magnitude(targetPosition - trans.position) > 0)
         {
-            Quaternion tR = Quaternion.LookRotation(targetPosition - trans.position);
-            trans.rotation = Quaternion.Slerp(trans.rotation, tR, speed);
+            Quaternion targetRotation = Quaternion.LookRotation(targetPosition - trans.position);
+            trans.rotation = Quaternion.Slerp(trans.rotation, targetRotation, speed);
         }
         else
         {
@@ -415,16 +415,16 @@ public static class Methods
 
     #region UI
 
-    public static List<Toggle> GetOnToggles(this ToggleGroup TG)
+    public static List<Toggle> GetOnToggles(this ToggleGroup toggleGroup)
     {
-        List<Toggle> TTG = new List<Toggle>();
+        List<Toggle> onToggles = new List<Toggle>();
 
-        foreach (Toggle item in TG.ActiveToggles())
+        foreach (Toggle item in toggleGroup.ActiveToggles())
         {
-            if (item.isOn) TTG.Add(item);
+            if (item.isOn) onToggles.Add(item);
         }
 
-        return TTG;
+        return onToggles;
     }
 
     #endregion UI
@@ -730,7 +730,7 @@ public static class Methods
 
     #endregion Transform
 
-    #region RayCastCast
+    #region Raycast2D
 
     public static Collider2D Raycast2D(this Vector2 Position, Vector3 Direction, float Distance)
     {
@@ -746,7 +746,7 @@ public static class Methods
         return Col;
     }
 
-    #endregion RayCastCast
+    #endregion Raycast2D
 
     #region Rect
     public static void SetAnchorToCorners(this RectTransform Rect)

@@ -316,15 +316,15 @@ public class MobileAds :MonoBehaviour
     /// </summary>
     private bool ShowAdmobVideo()
     {
-        bool a = video != null && video.IsLoaded();
+        bool loaded = video != null && video.IsLoaded();
         Debug.Log("Show Video Request Sent");
         
-        if (a)          // show only available ads
+        if (loaded)          // show only available ads
         {
             video.Show();
             Invoke("CreateVideo", 2);       // Create after 2 seconds
         }
-        return a;
+        return loaded;
     }
     #region Callback methods
     void RewardBasedVideoLoaded(object sender, EventArgs args) { print("RewardBasedVideoLoaded event received."); }

@@ -69,9 +69,9 @@ public class Option : MonoBehaviour
         title.anchoredPosition = Vector2.right * (Status ? 0 : 20) + Vector2.up * 30;
         price = prices[current];
         priceText.text = price.ToString("N0");
-        Material[] materials1 = mesh.materials;
-        materials1[index] = materials[current];
-        mesh.materials = materials1;
+        Material[] meshMaterials = mesh.materials;
+        meshMaterials[index] = materials[current];
+        mesh.materials = meshMaterials;
 
         prev.alpha = current > 0 ? 1 : 0.5f;
         next.alpha = current < materials.Length - 1 ? 1 : 0.5f;

@@ -9,11 +9,11 @@ public class Stat : MonoBehaviour
     [SerializeField]
     private Text nameText, timeText, rewardText;
 
-    public void Set(string n, string t, string r)
+    public void Set(string playerName, string time, string reward)
     {
-        nameText.color = n.Equals("YOU") ? GameManager.gameManager.yourColor : nameText.color;
-        nameText.text = n;
-        timeText.text = t;
-        rewardText.text = "REWARD: " + r;
+        nameText.color = playerName.Equals("YOU") ? GameManager.gameManager.yourColor : nameText.color;
+        nameText.text = playerName;
+        timeText.text = time;
+        rewardText.text = "REWARD: " + reward;
     }
 }
