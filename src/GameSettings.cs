@@ -469,7 +469,7 @@ public class GameSettings : MonoBehaviour
     {
         get
         {
-            return (Time.time) - lastSceneChangeTime;
+            return Time.time - lastSceneChangeTime;
         }
     }
 
@@ -510,7 +510,7 @@ public class GameSettings : MonoBehaviour
 
         if (sceneChanged)
         {
-            GameAnalyticsSDK.GameAnalytics.NewDesignEvent((previousSceneName) + " Scene Time", Mathf.CeilToInt(CurrentSceneTime));
+            GameAnalytics.NewDesignEvent(previousSceneName + " Scene Time", Mathf.CeilToInt(CurrentSceneTime));
             lastSceneChangeTime = Time.time;
             sceneChanged = false;
         }

@@ -335,7 +335,7 @@ public class HomeManager : MonoBehaviour
 
     void ChangeSounds()
     {
-        float volume = SoundsManager.soundsManager.ToggleMaterVolumeOnOff();
+        SoundsManager.soundsManager.ToggleMaterVolumeOnOff();
         SetSoundImages();
     }
 

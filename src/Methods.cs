@@ -193,19 +193,15 @@ public static class Methods
 
         if (withSymbol)
         {
-            string answer = string.Format("{0:D2}:{1:D2}",
+            return string.Format("{0:D2}:{1:D2}",
                 (int)t.TotalMinutes,
                 t.Seconds);
-
-            return answer;
         }
         else
         {
-            string answer = string.Format("{0:D2} m {1:D2} s",
+            return string.Format("{0:D2} m {1:D2} s",
                 (int)t.TotalMinutes,
                 t.Seconds);
-
-            return answer;
         }
     }
 
@@ -213,12 +209,10 @@ public static class Methods
     {
         TimeSpan t = TimeSpan.FromSeconds(seconds);
 
-        string answer = string.Format("{0:D2}:{1:D2}:{2:D3}",
+        return string.Format("{0:D2}:{1:D2}:{2:D3}",
             (int)t.TotalMinutes,
             t.Seconds,
             t.Milliseconds);
-
-        return answer;
     }
 
     public static string GetHHMMSS(this float seconds, bool withSymbol)
@@ -227,21 +221,17 @@ public static class Methods
 
         if (withSymbol)
         {
-            string answer = string.Format("{0:D2}:{1:D2}:{2:D2}",
+            return string.Format("{0:D2}:{1:D2}:{2:D2}",
                 (int)t.TotalHours,
                 t.Minutes,
                 t.Seconds);
-
-            return answer;
         }
         else
         {
-            string answer = string.Format("{0:D2} h {1:D2} m {2:D2} s",
+            return string.Format("{0:D2} h {1:D2} m {2:D2} s",
                 (int)t.TotalHours,
                 t.Minutes,
                 t.Seconds);
-
-            return answer;
         }
     }
 
@@ -734,9 +724,7 @@ public static class Methods
 
     public static Collider2D Raycast2D(this Vector2 Position, Vector3 Direction, float Distance)
     {
-        Collider2D Col = Physics2D.Raycast(Position, Direction, Distance).collider;
-
-        return Col;
+        return Physics2D.Raycast(Position, Direction, Distance).collider;
     }
 
     public static Collider2D Raycast2D(this Vector2 Position, Vector3 Direction, float Distance, Color color)
@@ -751,7 +739,7 @@ public static class Methods
     #region Rect
     public static void SetAnchorToCorners(this RectTransform Rect)
     {
-        RectTransform parent = ((RectTransform)Rect.parent).GetComponent<RectTransform>();
+        RectTransform parent = (RectTransform)Rect.parent;
 
         if (parent.rect.width == 0)
         {

@@ -31,7 +31,7 @@ public class MobileAds :MonoBehaviour
     #region PlayerPrefs
     public static bool AdsNeeded                    // Static property determining ad status through PlayerPrefs
     {
-        get { return PlayerPrefs.GetInt("adsNeeded", 1) == 1 ? true : false; }
+        get { return PlayerPrefs.GetInt("adsNeeded", 1) == 1; }
         set {  if (value) PlayerPrefs.SetInt("adsNeeded", 1); else PlayerPrefs.SetInt("adsNeeded", 0); PlayerPrefs.Save(); }
     }
     #endregion
@@ -343,9 +343,7 @@ public class MobileAds :MonoBehaviour
     }
     void RewardBasedVideoRewarded(object sender, Reward args)
     {
-        string type = args.Type;
-        double amount = args.Amount;
-        print("RewardBasedVideoRewarded event received for "+ amount.ToString() + " " + type);
+        print("RewardBasedVideoRewarded event received for "+ args.Amount + " " + args.Type);
         videoRewarded = true;
     }
     void RewardBasedVideoLeftApplication(object sender, EventArgs args) { print("RewardBasedVideoLeftApplication event received"); }

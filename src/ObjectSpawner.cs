@@ -33,10 +33,8 @@ public class ObjectSpawner : MonoBehaviour
     /// </summary>
     public void InstantiatePrefabs()
     {
-        int maxX = 0;
-        int maxZ = 0;
-        maxX = (int)terrain.terrainData.size.x;             // Get x and z size
-        maxZ = (int)terrain.terrainData.size.z;
+        int maxX = (int)terrain.terrainData.size.x;             // Get x and z size
+        int maxZ = (int)terrain.terrainData.size.z;
 
         for (int i = 0; i < number; i++)                    // increment number of prefab
         {

@@ -83,12 +83,12 @@ public class ServicesInitializer : MonoBehaviour
 
     public void SetOrientation()
     {
-        bool condition = orientation == Orientations.Portrait ? true : false;
+        bool condition = orientation == Orientations.Portrait;
 
         Screen.autorotateToPortraitUpsideDown = condition;
         Screen.autorotateToPortrait = condition;
 
-        condition = orientation == Orientations.Landscape ? true : false;
+        condition = orientation == Orientations.Landscape;
         Screen.autorotateToLandscapeRight = condition;
         Screen.autorotateToLandscapeLeft = condition;
     }
