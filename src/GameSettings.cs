@@ -459,7 +459,7 @@ public class GameSettings : MonoBehaviour
         {
             currentFps = (int)(fpsAccumulator / fpsMeasurePeriod);
             fpsAccumulator = 0;
-            fpsNextPeriod = fpsNextPeriod + 1;
+            fpsNextPeriod = fpsNextPeriod + fpsMeasurePeriod;
         }
     }
 

@@ -323,7 +323,7 @@ public class HomeManager : MonoBehaviour
 
     void ChangeQuality()
     {
-        Quality = (Quality + 1) % 2;
+        Quality = (Quality + 1) % qualities.Length;
         SetQuality();
     }
 
